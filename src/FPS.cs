@@ -24,9 +24,8 @@ public class FPS : MonoBehaviour {
 
         Rect rect = new Rect(0, 0, w, h * 2 / 100);
         style.alignment = TextAnchor.UpperLeft;
-        // Font height is a tenth of the screen, e.g. 108 px on a 1080-high screen, while the rect
-        // is only 2% high.
-        style.fontSize = h * 2 / 20;
+        // Font height is 2% of the screen, as the rect, e.g. 21 px on a 1080-high screen.
+        style.fontSize = h * 2 / 100;
         style.normal.textColor = new Color(0.0f, 0.0f, 0.5f, 1.0f);
         float msec = deltaTime * 1000.0f;
         // Unscaled time is used, so the readout stays valid while timeScale is 0.

@@ -9,7 +9,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public static bool gameIsStarted = false;
     public static bool tutorialIsActive = false;
-    public static BuffPickupType startingBuff = BuffPickupType.NONE;
+    public static BuffPickupType startingBuff = BuffPickupType.None;
 
     public GameObject inGameCanvas;
     public GameObject menuCanvas;

@@ -145,8 +145,8 @@ public class InGameSettings : MonoBehaviour
             ui.gameObject.SetActive(false);
         }
 
-        // The tutorial canvas is hidden only during the tutorial, but UnPauseController always
-        // shows it again.
+        // The tutorial canvas is hidden only during the tutorial, and UnPauseController shows it
+        // again under the same condition.
         if (tutorialCanvas != null && PlayerPrefsManager.TutorialIsActive())
         {
             tutorialCanvas.gameObject.SetActive(false);
@@ -165,7 +165,7 @@ public class InGameSettings : MonoBehaviour
             ui.gameObject.SetActive(true);
         }
 
-        if(tutorialCanvas != null)
+        if(tutorialCanvas != null && PlayerPrefsManager.TutorialIsActive())
         {
             tutorialCanvas.gameObject.SetActive(true);
         }

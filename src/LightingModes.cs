@@ -21,9 +21,8 @@ public class LightingModes : MonoBehaviour
 
     private void SetTimeOfDay()
     {
-        // The upper bound is exclusive, so only the first two modes are ever picked and lightModes
-        // needs at least two.
-        int timeIndex = Random.Range(0, 2);
+        // The upper bound is exclusive, so any of the modes may be picked.
+        int timeIndex = Random.Range(0, lightModes.Length);
 
         GetComponent<Light>().intensity = lightModes[timeIndex].intensity;
         transform.localEulerAngles = lightModes[timeIndex].orientation;

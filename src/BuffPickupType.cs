@@ -1,0 +1,1 @@
+public enum BuffPickupType { None, Speed, Googles, Knife }

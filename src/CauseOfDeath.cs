@@ -1,0 +1,1 @@
+public enum CauseOfDeath { Flood, Seagull, Urchin }

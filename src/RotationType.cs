@@ -1,0 +1,1 @@
+public enum RotationType { Gyro, Touch }
