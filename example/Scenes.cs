@@ -32,10 +32,13 @@ public static class Scenes
         SceneManager.LoadScene(0);
     }
 
-    // Opens the game and runs frames until the game scene is up and started; returns the frames run.
-    public static int Launch()
+    // Opens the game on a device online or not, and runs frames until the game scene is up and
+    // started; returns the frames run.
+    public static int Launch(bool online = false)
     {
         Open();
+        if (online)
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         int frames = 0;
         for (; SceneManager.GetActiveScene().buildIndex == 0; frames++)
             Engine.Frame(Step);
@@ -102,10 +105,10 @@ public static class Scenes
         GameObject knife = Obj("Knife", crabObject.transform, false);
         knife.AddComponent<Animator>();
 
-        // The gyro's reset button rides below the crab, on the UI layer.
+        // The gyro's reset button rides with the crab, on the UI layer, at the screen's middle.
         resetButton = Obj("ResetButton", crabObject.transform);
         resetButton.layer = 5;
-        resetButton.transform.position = new Vector3(0, -50, 0);
+        resetButton.transform.position = new Vector3(Middle, 540, 0);
         resetButton.AddComponent<Collider2D>().radius = 3f;
         ResetRotation resetRotation = resetButton.AddComponent<ResetRotation>();
         fakeGyro = Obj("FakeGyro");

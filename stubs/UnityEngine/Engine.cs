@@ -82,6 +82,9 @@ namespace UnityEngine
             Input.keysDown.Clear();
         }
 
+        // The device's app gaining or losing focus.
+        public static void Focus(bool focus) { Send("OnApplicationFocus", focus); }
+
         // Runs a coroutine to its next yield and keeps it while it has more.
         internal static void Step(Routine r)
         {
