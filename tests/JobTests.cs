@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using CloudOnce;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,11 +8,12 @@ using Xunit;
 // One test a job, each from a fresh start of the example's scenes.
 public class JobTests
 {
-    // A launch past the first one (tutorial done), then Play.
-    internal static GameController Run()
+    // A launch past the first one (tutorial done), the shop's starting buff, then Play.
+    internal static GameController Run(bool online = false, BuffPickupType startingBuff = BuffPickupType.None)
     {
-        Scenes.Launch();
+        Scenes.Launch(online);
         PlayerPrefsManager.SetTutorialIsActive(false);
+        Scenes.controller.SetStartingPowerUp(startingBuff);
         Scenes.playButton.onClick.Invoke();
         return Scenes.controller;
     }
@@ -87,24 +87,21 @@ public class JobTests
     }
 
     [Fact]
-    public void StartingSpeedBuffSurvivesTheResetAndLastsFiveSeconds()
+    public void StartingSpeedBuffSurvivesTheResetAndPickupsAddTimeWithoutCompounding()
     {
-        Scenes.Launch();
-        PlayerPrefsManager.SetTutorialIsActive(false);
-        Scenes.controller.SetStartingPowerUp(BuffPickupType.Speed);
-        Scenes.playButton.onClick.Invoke();
-        Scenes.Frames(1);
+        Run(false, BuffPickupType.Speed);
+        Scenes.Frames(100);
+        Scenes.crab.BuffPickup(BuffPickupType.Speed);
+        Scenes.Frames(340);
         Assert.Equal(300f, Scenes.movement.moveSpeed);
-        Scenes.Frames(255);
+        Scenes.Frames(70);
         Assert.Equal(200f, Scenes.movement.moveSpeed);
     }
 
     [Fact]
     public void ContinueRemovesTheUrchinAndResumesOnTheNextTouch()
     {
-        Scenes.Launch(true);
-        PlayerPrefsManager.SetTutorialIsActive(false);
-        Scenes.playButton.onClick.Invoke();
+        Run(true);
         Scenes.controller.scoreKeeper.AddScore(18);
         Scenes.Hold(Scenes.Left, 20);
         Assert.True(Scenes.controller.continueGameCanvas.activeSelf);

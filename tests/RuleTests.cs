@@ -40,6 +40,7 @@ public class RuleTests
 
         Settings.SetUseGyro();
         float x = crab.position.x;
+        Scenes.Hold(900, 2);
         Scenes.Hold(1100, 2);
         Assert.Equal(x, crab.position.x);
         Scenes.Hold(700, 2);
@@ -66,25 +67,9 @@ public class RuleTests
     }
 
     [Fact]
-    public void SpeedPickupsAddTimeAndNeverCompound()
-    {
-        JobTests.Run();
-        Scenes.crab.BuffPickup(BuffPickupType.Speed);
-        Scenes.Frames(100);
-        Scenes.crab.BuffPickup(BuffPickupType.Speed);
-        Scenes.Frames(340);
-        Assert.Equal(300f, Scenes.movement.moveSpeed);
-        Scenes.Frames(70);
-        Assert.Equal(200f, Scenes.movement.moveSpeed);
-    }
-
-    [Fact]
     public void StartingGogglesAreKeptOnceBlockInkAndLastFourSeconds()
     {
-        Scenes.Launch();
-        PlayerPrefsManager.SetTutorialIsActive(false);
-        Scenes.controller.SetStartingPowerUp(BuffPickupType.Googles);
-        Scenes.playButton.onClick.Invoke();
+        JobTests.Run(false, BuffPickupType.Googles);
         Assert.Equal(BuffPickupType.None, GameController.startingBuff);
         Scenes.Hold(Scenes.Left, 11);
         Assert.Equal(0, GameObject.Find("Ink").transform.childCount);
@@ -114,9 +99,7 @@ public class RuleTests
     // Dies on the urchin with the given eggs beside the two on the way.
     static void DieOnTheUrchin(bool online, int eggs)
     {
-        Scenes.Launch(online);
-        PlayerPrefsManager.SetTutorialIsActive(false);
-        Scenes.playButton.onClick.Invoke();
+        JobTests.Run(online);
         Scenes.controller.scoreKeeper.AddScore(eggs);
         Scenes.Hold(Scenes.Left, 20);
     }

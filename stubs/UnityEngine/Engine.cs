@@ -35,7 +35,7 @@ namespace UnityEngine
             toDestroy.Clear(); routines.Clear(); scenes.Clear(); loads.Clear(); touching.Clear();
             SceneManager.Clear();
             PlayerPrefs.DeleteAll();
-            Time.timeScale = 1; Time.realtimeSinceStartup = Time.time = fixedTime = 0;
+            Time.timeScale = 1; Time.realtimeSinceStartup = fixedTime = 0;
             Input.touches = new Touch[0]; Input.keysDown.Clear();
             Input.deviceOrientation = DeviceOrientation.Unknown; Input.gyro.enabled = false;
             Screen.autorotateToLandscapeLeft = Screen.autorotateToLandscapeRight = true;
@@ -50,7 +50,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
             foreach (Behaviour b in Behaviours())
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; b.Send("Start"); }
             fixedTime += Time.deltaTime;
@@ -132,7 +131,7 @@ namespace UnityEngine
                 foreach (Component c in o.components) c.destroyed = true;
                 o.destroyed = true;
                 objects.Remove(o);
-                routines.RemoveAll(r => r.owner.gameObject == o);
+                routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, o));
             }
             go.transform.Attach(null);
         }

@@ -33,10 +33,10 @@ namespace UnityEngine
             return copy;
         }
 
-        // Takes effect at the end of the frame.
+        // Takes effect at the end of the frame; the game destroys whole game objects only.
         public static void Destroy(Object obj)
         {
-            if (obj != null) Engine.toDestroy.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            if (obj != null) Engine.toDestroy.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float timeScale = 1, deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
+        public static float timeScale = 1, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
         public static float fixedDeltaTime = 0.02f;
     }
 
