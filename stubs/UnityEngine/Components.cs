@@ -65,7 +65,7 @@ namespace UnityEngine
     // Screen points stand one to one on the world's x and y.
     public class Camera : Behaviour
     {
-        public static Camera main { get { return Engine.Live<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.tag == "MainCamera"); } }
+        public static Camera main { get { return Engine.Enabled(Engine.Live<Camera>()).FirstOrDefault(c => c.tag == "MainCamera"); } }
         public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
         }
 
         // The device's app gaining or losing focus.
-        public static void Focus(bool focus) { Send("OnApplicationFocus", focus); }
+        public static void Focus(bool focus) { Send(Behaviours(), "OnApplicationFocus", focus); }
 
         // Runs a coroutine to its next yield and keeps it while it has more.
         internal static void Step(Routine r)
@@ -98,18 +98,27 @@ namespace UnityEngine
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
         }
 
-        static IEnumerable<Behaviour> Behaviours() { return Live<Behaviour>().Where(b => b.isActiveAndEnabled); }
-
-        static void Send(string message, params object[] args)
+        // The behaviours that are active and enabled now.
+        internal static IEnumerable<T> Enabled<T>(IEnumerable<T> behaviours) where T : Behaviour
         {
-            foreach (Behaviour b in Behaviours()) if (b.isActiveAndEnabled) b.Send(message, args);
+            return behaviours.Where(b => b.isActiveAndEnabled).ToList();
         }
+
+        static IEnumerable<Behaviour> Behaviours() { return Enabled(Live<Behaviour>()); }
+
+        // Each behaviour is checked again when its turn comes, as an earlier one may switch it off.
+        static void Send(IEnumerable<Behaviour> behaviours, string message, params object[] args)
+        {
+            foreach (Behaviour b in behaviours) if (b.isActiveAndEnabled) b.Send(message, args);
+        }
+
+        static void Send(string message) { Send(Behaviours(), message); }
 
         // Each collider is a circle in x and y; overlapping pairs get OnTriggerEnter2D once, then
         // OnTriggerStay2D every step.
         static void Physics()
         {
-            List<Collider2D> colliders = Behaviours().OfType<Collider2D>().ToList();
+            List<Collider2D> colliders = Enabled(Live<Collider2D>()).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -117,8 +126,8 @@ namespace UnityEngine
             foreach ((Collider2D a, Collider2D b) in now)
             {
                 string message = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                foreach (Behaviour s in a.gameObject.components.OfType<Behaviour>().ToList()) if (s.isActiveAndEnabled) s.Send(message, b);
-                foreach (Behaviour s in b.gameObject.components.OfType<Behaviour>().ToList()) if (s.isActiveAndEnabled) s.Send(message, a);
+                Send(Enabled(a.gameObject.components.OfType<Behaviour>()), message, b);
+                Send(Enabled(b.gameObject.components.OfType<Behaviour>()), message, a);
             }
             touching = now;
         }

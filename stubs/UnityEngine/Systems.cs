@@ -101,7 +101,7 @@ namespace UnityEngine
         // The ray looks along z, so it hits the circles that hold its x and y.
         public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance, int layerMask)
         {
-            return Engine.Live<Collider2D>().Where(c => c.isActiveAndEnabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Overlaps(ray.origin, 0))
+            return Engine.Enabled(Engine.Live<Collider2D>()).Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.Overlaps(ray.origin, 0))
                 .Select(c => new RaycastHit2D { collider = c }).ToArray();
         }
     }

@@ -21,7 +21,7 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public static List<Selectable> allSelectables { get { return Engine.Live<Selectable>().Where(s => s.isActiveAndEnabled).ToList(); } }
+        public static List<Selectable> allSelectables { get { return Engine.Enabled(Engine.Live<Selectable>()).ToList(); } }
     }
 
     public class Button : Selectable
