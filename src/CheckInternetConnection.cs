@@ -48,6 +48,8 @@ public class CheckInternetConnection : MonoBehaviour
             Debug.LogError("Not Connected");
             connected = false;
         }
+
+        www.Dispose();
     }
 
     void OnEnable()

@@ -100,7 +100,7 @@ public class CrabBehaviour : MonoBehaviour
 
     IEnumerator DisableKnife() {
         yield return new WaitForSeconds(0.4f);
-        knife.SetActive(false);
+        knife.SetActive(knifeFlag);
     }
 
     // used on collisions to increment score

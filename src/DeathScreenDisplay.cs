@@ -86,12 +86,12 @@ public class DeathScreenDisplay : MonoBehaviour
 
             // This will update the high score that is shown on the end game screen.
             highscoreText.text = highScore;
-        });
 
-        // This will update the player's best score if the online high score overrides it.
-        if (onlineHighScore > PlayerPrefsManager.GetHighScore()) {
-            PlayerPrefsManager.SetHighScore(onlineHighScore);
-        }
+            // This will update the player's best score if the online high score overrides it.
+            if (onlineHighScore > PlayerPrefsManager.GetHighScore()) {
+                PlayerPrefsManager.SetHighScore(onlineHighScore);
+            }
+        });
 
     }
 

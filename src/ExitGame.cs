@@ -32,7 +32,11 @@ public class ExitGame : MonoBehaviour {
 
             exit.gameObject.SetActive(true);
 
-            inGameSettings = FindObjectOfType<InGameSettings>();
+            // Settings hidden by an earlier press are kept until No shows them again.
+            if (inGameSettings == null || inGameSettings.gameObject.activeSelf)
+            {
+                inGameSettings = FindObjectOfType<InGameSettings>();
+            }
 
             if (inGameSettings != null)
             {
@@ -67,6 +71,7 @@ public class ExitGame : MonoBehaviour {
             {
                 activePrompt.SetActive(true);
             }
+            activePrompts.Clear();
         }
 
         // In the game scene time resumes only if the settings menu was not already paused.

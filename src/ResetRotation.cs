@@ -33,8 +33,8 @@ public class ResetRotation : MonoBehaviour
     public void Reset() {
         // Re-enables the button, which only takes effect when the gyro conditions hold.
         SetResetRotationEnabled(true);
-        transform.root.rotation = new Quaternion(0, 0, 0, 0);
-        fakeGyro.transform.rotation = new Quaternion(0, 0, 0, 0);
+        transform.root.rotation = Quaternion.identity;
+        fakeGyro.transform.rotation = Quaternion.identity;
     }
 
     // Called by external components (Rotation.cs) to indicate that

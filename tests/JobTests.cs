@@ -213,6 +213,17 @@ public class JobTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, AudioListener.volume);
 
+        // Pressed twice after the prompt was answered: No brings back only what it hid.
+        Scenes.controller.SignInPrompt(false);
+        for (int i = 0; i < 2; i++)
+        {
+            Input.keysDown.Add(KeyCode.Escape);
+            Scenes.Frames(1);
+        }
+        Scenes.exitGame.No();
+        Assert.True(!Shown("SignInPrompt") && Shown("InGameSettings"));
+        Assert.Equal(1f, Time.timeScale);
+
         bool quit = false;
         Application.quitting += () => quit = true;
         Scenes.exitGame.Confirm();

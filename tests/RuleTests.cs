@@ -137,6 +137,7 @@ public class RuleTests
 
         Cloud.acceptSignIn = true;
         endScreen.SubmitScore();
+        Scenes.Frames(1);
         Assert.False(endScreen.submitScoreButton.activeSelf);
         Assert.Equal("NEW BEST", endScreen.highscoreText.text);
 

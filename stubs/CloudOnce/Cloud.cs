@@ -49,8 +49,12 @@ namespace CloudOnce
             if (Cloud.IsSignedIn) scores.Add(new Score { userID = Cloud.PlayerID, value = score });
         }
 
-        // Best first.
-        public void LoadScores(Action<IScore[]> callback) { callback(scores.OrderByDescending(s => s.value).ToArray()); }
+        // Best first, answered on the next frame as the service would.
+        public void LoadScores(Action<IScore[]> callback)
+        {
+            IScore[] loaded = scores.OrderByDescending(s => s.value).ToArray();
+            UnityEngine.Engine.answers.Add(() => callback(loaded));
+        }
     }
 
     public static class Leaderboards

@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static List<Routine> routines = new List<Routine>();
         internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static List<AsyncOperation> loads = new List<AsyncOperation>();
+        internal static List<Action> answers = new List<Action>();
         internal static bool loading;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static float fixedTime;
@@ -32,7 +33,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToList()) Kill(o);
-            toDestroy.Clear(); routines.Clear(); scenes.Clear(); loads.Clear(); touching.Clear();
+            toDestroy.Clear(); routines.Clear(); scenes.Clear(); loads.Clear(); answers.Clear(); touching.Clear();
             SceneManager.Clear();
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1; Time.realtimeSinceStartup = fixedTime = 0;
@@ -70,6 +71,9 @@ namespace UnityEngine
                 Step(r);
             }
             Send("OnGUI");
+            List<Action> answered = answers.ToList();
+            answers.Clear();
+            answered.ForEach(answer => answer());
             foreach (GameObject o in toDestroy.ToList()) Kill(o);
             toDestroy.Clear();
             foreach (AsyncOperation load in loads.Where(l => l.allowSceneActivation).ToList())

@@ -138,6 +138,7 @@ namespace UnityEngine
         {
             if (Application.internetReachability == NetworkReachability.NotReachable) error = "Cannot resolve destination host";
         }
+        public void Dispose() { }
     }
 
     public class AsyncOperation
