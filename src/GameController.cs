@@ -76,12 +76,12 @@ public class GameController : MonoBehaviour
     public void SignInPrompt(bool signIn)
     {
         // Needs a GoogleSignOutButton in the scene; without one, choosing sign-in throws.
-        CloudOnce.QuickStart.GoogleSignOutButton gameController =
+        CloudOnce.QuickStart.GoogleSignOutButton googleSignOutButton =
             FindObjectOfType<CloudOnce.QuickStart.GoogleSignOutButton>();
 
         if (signIn)
         {
-            gameController.SignIn();
+            googleSignOutButton.SignIn();
         }
         else
         {
