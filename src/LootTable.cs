@@ -59,7 +59,7 @@ public class LootTable {
 
                 foreach(SkinDrop skin in item.skins) {
                     // For example, weight 1 of total 4 gives 25.
-                    skin.dropPercent = (float)skin.dropWeight / (float)totalWeight * 100f;
+                    skin.dropPercent = (float)skin.dropWeight / totalWeight * 100f;
                     skin.name = skin.texture.ToString();
                     int tindex = skin.name.IndexOf(' ');
                     skin.name = skin.name.Substring(0, tindex);
@@ -71,7 +71,7 @@ public class LootTable {
     public KeyValuePair<GameObject, Texture> PickLootDropItem() {
         // The integer Random.Range excludes its upper bound, so selection runs 0 to totalWeight-1
         // and matches the ranges.
-        int selection = Random.Range(0, (int)totalWeight);
+        int selection = Random.Range(0, totalWeight);
         foreach (ItemDrop item in dropTable) {
             foreach (SkinDrop skin in item.skins) {
                 if (selection >= skin.rangeFrom && selection < skin.rangeTo) {
